@@ -1,0 +1,230 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Drives the video-ad flow in three steps: SDK init, prepare delegate, then trigger load.
+/// onInitVideo reports whether a video is ready, and PlayVideoAds reports how playback ended.
+/// </summary>
+public class Applipromotion : MonobehavourSingleton<Applipromotion>
+{
+	public delegate void ApplipromotionDelegateCallback(bool status);
+
+	private const int DEFAULT_RETRIGGER = 3;
+
+	private bool wasInit;
+
+	private Dictionary<string, string> videoInfo;
+
+	private int TriggerCount = 3;
+
+	private Action<bool> onFinishVideo;
+
+	public event ApplipromotionDelegateCallback onInitVideo;
+
+	protected override void Init()
+	{
+		// Deferred through Loom so the SDK setup runs on the main thread.
+		Loom.QueueOnMainThread(delegate
+		{
+			InitVideoAds();
+		});
+	}
+
+	public void Start()
+	{
+	}
+
+	public void SuggestionApp()
+	{
+		APUnityPluginSetting aPUnityPluginSetting = new APUnityPluginSetting();
+		// Each call builds new settings. With isClose set the wall can be dismissed, and it is
+		// fixed to portrait.
+		aPUnityPluginSetting.setParam(APUnityPluginSetting.iOSAppkey, "YOUR_IOS_APP_KEY");
+		aPUnityPluginSetting.setParam(APUnityPluginSetting.onStatusArea, true);
+		aPUnityPluginSetting.setParam(APUnityPluginSetting.orientation, "UIInterfaceOrientationPortrait");
+		aPUnityPluginSetting.setParam(APUnityPluginSetting.isClose, true);
+		aPUnityPluginSetting.setParam(APUnityPluginSetting.AndroidAppKey, "YOUR_ANDROID_APP_KEY");
+		APUnityPlugin.ShowAppliPromotionWall(aPUnityPluginSetting);
+	}
+
+	public void InitVideoAds()
+	{
+		// After one successful init, later calls skip SDK init and go straight to reloading the
+		// trigger with a fresh retry budget.
+		if (!wasInit)
+		{
+			APUnityPluginSetting aPUnityPluginSetting = new APUnityPluginSetting();
+			aPUnityPluginSetting.setParam(APUnityPluginSetting.callbackInitVideoAdObject, base.gameObject.name);
+			aPUnityPluginSetting.setParam(APUnityPluginSetting.iOSVideoAdAppkey, "YOUR_IOS_VIDEO_AD_APP_KEY");
+			aPUnityPluginSetting.setParam(APUnityPluginSetting.AndroidVideoAdAppKey, "YOUR_ANDROID_VIDEO_AD_APP_KEY");
+			APUnityPlugin.InitVideoAdd(aPUnityPluginSetting, InitVideoAdSuccess, InitVideoAdFailure);
+		}
+		else
+		{
+			prepareAdSuccess();
+		}
+	}
+
+	private void InitVideoAdSuccess()
+	{
+		// Set before the prepare step is queued, so a prepare failure still skips SDK init on the
+		// next InitVideoAds call.
+		wasInit = true;
+		Debug.Log("Success InitVideoAdCallback On Unity");
+		Loom.QueueOnMainThread(delegate
+		{
+			APUnityPluginSetting aPUnityPluginSetting = new APUnityPluginSetting();
+			aPUnityPluginSetting.setParam(APUnityPluginSetting.callbackPrepareAdDelegateObject, base.gameObject.name);
+			APUnityPlugin.PrepareAdDelegate(aPUnityPluginSetting, prepareAdSuccess, prepareAdFailure);
+		});
+	}
+
+	private void InitVideoAdFailure(string initError)
+	{
+		// Cleared so the next InitVideoAds call runs the SDK init again.
+		wasInit = false;
+		Debug.Log("Fail InitVideoAdCallback On Unity. msg => " + initError);
+		DispatchInitVideo(false);
+	}
+
+	private void prepareAdSuccess()
+	{
+		Debug.Log("Success PrepareAdCallback On Unity");
+		Loom.QueueOnMainThread(delegate
+		{
+			// Resets the trigger retry budget before each new load sequence.
+			TriggerCount = 3;
+			LoadTriggerVideo();
+		});
+	}
+
+	private void prepareAdFailure(string prepareError)
+	{
+		Debug.Log("Fail prepareAdFailure On Unity. msg => " + prepareError);
+		DispatchInitVideo(false);
+	}
+
+	private void DispatchInitVideo(bool status)
+	{
+		// Plugin callbacks may arrive off the main thread, so subscribers are always invoked
+		// through Loom. Nothing is raised when there are no subscribers.
+		Loom.QueueOnMainThread(delegate
+		{
+			if (this.onInitVideo != null)
+			{
+				this.onInitVideo(status);
+			}
+		});
+	}
+
+	private void DispatchPlayVideo(bool status)
+	{
+		Loom.QueueOnMainThread(delegate
+		{
+			if (onFinishVideo != null)
+			{
+				onFinishVideo(status);
+			}
+		});
+	}
+
+	private void LoadTriggerVideo()
+	{
+		Loom.QueueOnMainThread(delegate
+		{
+			APUnityPluginSetting aPUnityPluginSetting = new APUnityPluginSetting();
+			aPUnityPluginSetting.setParam(APUnityPluginSetting.iOSVideoAdTriggerKey, "YOUR_IOS_VIDEO_AD_TRIGGER_KEY");
+			aPUnityPluginSetting.setParam(APUnityPluginSetting.AndroidVideoAdTriggerKey, "YOUR_ANDROID_VIDEO_AD_TRIGGER_KEY");
+			aPUnityPluginSetting.setParam(APUnityPluginSetting.callbackLoadTriggerObject, base.gameObject.name);
+			APUnityPlugin.LoadTrigger(aPUnityPluginSetting, LoadTriggerSuccess, LoadTriggerFailure);
+		});
+	}
+
+	private void LoadTriggerSuccess(string responseText)
+	{
+		Debug.Log("Success LoadTriggerCallback On Unity");
+		// PlayVideoAds reads trigger URL, key and creative id from this; it stays null until a
+		// trigger load succeeds.
+		videoInfo = APUnityPlugin.parseObjectToDictionary(responseText);
+		DispatchInitVideo(true);
+	}
+
+	private void LoadTriggerFailure(string loadTriggerError)
+	{
+		Debug.Log("Fail LoadTriggerCallback On Unity. msg => " + loadTriggerError);
+		// The check happens before the decrement. Starting from 3, the counter runs 3, 2, 1, 0,
+		// giving four retries and five load attempts before false is dispatched.
+		if (TriggerCount >= 0)
+		{
+			TriggerCount--;
+			LoadTriggerVideo();
+		}
+		else
+		{
+			DispatchInitVideo(false);
+		}
+	}
+
+	public void PlayVideoAds(Action<bool> onFinishVideo)
+	{
+		// Only the latest caller's callback receives results; a second call replaces the first.
+		this.onFinishVideo = onFinishVideo;
+		string triggerUrl = APUnityPlugin.getTriggerUrl(videoInfo);
+		string triggerKey = APUnityPlugin.getTriggerKey(videoInfo);
+		string creativeId = APUnityPlugin.getCreativeId(videoInfo);
+		// A new user id is generated on every play.
+		string userId = APUnityPlugin.CreateRegisteredUserId(15);
+		Debug.Log(string.Format("PlayVideoAds: imageUrl='{0}, triggerKey='{1}', creativeId={2}, userId={3}", triggerUrl, triggerKey, creativeId, userId));
+		APUnityPluginSetting aPUnityPluginSetting = new APUnityPluginSetting();
+		// The same trigger values go to both the iOS and Android keys; only the platform in use
+		// reads its own.
+		aPUnityPluginSetting.setParam(APUnityPluginSetting.iOSVideoAdTriggerKey, triggerKey);
+		aPUnityPluginSetting.setParam(APUnityPluginSetting.iOSVideoAdCreativeId, creativeId);
+		aPUnityPluginSetting.setParam(APUnityPluginSetting.iOSVideoAdUserId, userId);
+		aPUnityPluginSetting.setParam(APUnityPluginSetting.iOSVideoAdSecretKey, "YOUR_IOS_VIDEO_AD_SECRET_KEY");
+		aPUnityPluginSetting.setParam(APUnityPluginSetting.AndroidVideoAdTriggerKey, triggerKey);
+		aPUnityPluginSetting.setParam(APUnityPluginSetting.AndroidVideoAdCreativeId, creativeId);
+		aPUnityPluginSetting.setParam(APUnityPluginSetting.AndroidVideoAdUserId, userId);
+		aPUnityPluginSetting.setParam(APUnityPluginSetting.AndroidVideoAdSecretKey, "YOUR_ANDROID_VIDEO_AD_SECRET_KEY");
+		aPUnityPluginSetting.setParam(APUnityPluginSetting.callbackOnTriggerClickObject, base.gameObject.name);
+		// Turns on end-card close and failure callbacks, which report false through the same
+		// onFinishVideo.
+		aPUnityPluginSetting.setParam(APUnityPluginSetting.isReceiveEndcardEventNotification, true);
+		APUnityPlugin.OnTriggerClick(aPUnityPluginSetting, VideoAdPlaySuccess, VideoAdPlayFailure, VideoAdEndcardClose, VideoAdEndcardFailure);
+	}
+
+	private void VideoAdPlaySuccess(string responseText)
+	{
+		Dictionary<string, string> dictionary = APUnityPlugin.parseObjectToDictionary(responseText);
+		string value = string.Empty;
+		// TryGetValue sets the out value to null when the key is missing, replacing the
+		// string.Empty initializer. The reward fields are only logged.
+		dictionary.TryGetValue("RewardAmount", out value);
+		string value2 = string.Empty;
+		dictionary.TryGetValue("RewardUnit", out value2);
+		string value3 = string.Empty;
+		dictionary.TryGetValue("USERID", out value3);
+		string arg = string.Format("RewardAmount='{0}', RewardUnit='{1}', USERID='{2}'", value, value2, value3);
+		Debug.Log("VideoAdPlaySuccess: " + arg);
+		DispatchPlayVideo(true);
+	}
+
+	private void VideoAdPlayFailure(string playVideoFailureMessage)
+	{
+		Debug.Log("Fail VideoAdPlayFailure On Unity. msg => " + playVideoFailureMessage);
+		DispatchPlayVideo(false);
+	}
+
+	private void VideoAdEndcardClose()
+	{
+		Debug.Log("VideoAdEndcardClose On Unity");
+		DispatchPlayVideo(false);
+	}
+
+	private void VideoAdEndcardFailure(string playVideoAdEndcardFailureMessage)
+	{
+		Debug.Log("Endcard close is failure On Unity. msg => " + playVideoAdEndcardFailureMessage);
+		DispatchPlayVideo(false);
+	}
+}
