@@ -1,0 +1,33 @@
+// Replacement for the Loom helper: actions queued from any thread run on the main thread, in the
+// frame loop's next Update.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Loom : MonoBehaviour
+{
+	private static Loom runner;
+	private static readonly List<Action> queue = new List<Action> ();
+
+	public static void QueueOnMainThread (Action action)
+	{
+		lock (queue)
+			queue.Add (action);
+		if (runner == null) {
+			var go = new GameObject ("Loom");
+			DontDestroyOnLoad (go);
+			runner = go.AddComponent<Loom> ();
+		}
+	}
+
+	void Update ()
+	{
+		List<Action> actions;
+		lock (queue) {
+			actions = new List<Action> (queue);
+			queue.Clear ();
+		}
+		foreach (var action in actions)
+			Engine.Guard (action);
+	}
+}

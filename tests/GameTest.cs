@@ -1,0 +1,47 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+/// <summary>Starts the game as the host does, with its saves in a fresh temporary file.</summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly string prefsFile = Path.Combine (Path.GetTempPath (), "catmaze-test-" + Guid.NewGuid ().ToString ("N") + ".json");
+
+	protected GameTest ()
+	{
+		Environment.SetEnvironmentVariable ("PLAYERPREFS_FILE", prefsFile);
+		GlobalStatic.campaignInfo = null;
+		GlobalStatic.adsConfig = null;
+		GlobalStatic.notices = null;
+		GlobalStatic.isVerification = false;
+	}
+
+	public void Dispose () { File.Delete (prefsFile); }
+
+	/// <summary>Starts, waits for the main menu, and walks on with the clicks given, a second each.</summary>
+	protected static void Start (bool offline, string apiFolder = null, params string[] clicks)
+	{
+		Player.Start (offline, apiFolder);
+		Player.Wait (1);
+		foreach (var name in clicks)
+			Click (name);
+	}
+
+	protected static void Click (string name)
+	{
+		Assert.True (Engine.Click (name), "no active button " + name);
+		Player.Wait (1);
+	}
+
+	protected static string Scene { get { return Engine.LoadedScenes.Last (); } }
+
+	protected static bool Printed (string text) { return Engine.Lines.Any (line => line.Contains (text)); }
+
+	protected static T Find<T> () where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T> (); }
+
+	protected static bool Active (string name) { return GameObject.Find (name) != null; }
+}
