@@ -10,7 +10,10 @@ public static class Player
 {
 	private static ApiServer server;
 
-	/// <summary>Starts the game online, its server answering from apiFolder (by default the stand-in's documents), or offline.</summary>
+	/// <summary>
+	/// Starts the game online, its server answering from apiFolder (by default the stand-in's
+	/// documents; a folder that does not exist leaves the server down), or offline.
+	/// </summary>
 	public static void Start (bool offline, string apiFolder = null)
 	{
 		Engine.Reset ();
@@ -18,6 +21,8 @@ public static class Player
 			server.Dispose ();
 		server = new ApiServer (apiFolder ?? Path.Combine (AppContext.BaseDirectory, "api"));
 		Environment.SetEnvironmentVariable ("http_proxy", "http://127.0.0.1:" + server.Port);
+		if (!Directory.Exists (apiFolder ?? AppContext.BaseDirectory))
+			server.Dispose ();
 		Application.internetReachability = offline ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
 		Application.LoadLevel ("0.SplashScene");
 		Engine.Step ();

@@ -42,19 +42,15 @@ public class WinScene : MonoBehaviour
         SaveLoadmanager saveLoad= FindObjectOfType<SaveLoadmanager>();
         saveLoad.ClearLevel(GlobalStatic.currentLevel, GlobalStatic.currentStage);
 
-        // Unlocks up to three levels ahead, never past 100. Each return here also skips the
-        // hard-mode check and the ranking send below.
-        if ((GlobalStatic.currentLevel + 1) > 100)
-            return;
-        saveLoad.UnlockLevel(GlobalStatic.currentLevel + 1, GlobalStatic.currentStage);
+        // Unlocks up to three levels ahead, never past 100.
+        if ((GlobalStatic.currentLevel + 1) <= 100)
+            saveLoad.UnlockLevel(GlobalStatic.currentLevel + 1, GlobalStatic.currentStage);
 
-        if ((GlobalStatic.currentLevel + 2) > 100)
-            return;
-        saveLoad.UnlockLevel(GlobalStatic.currentLevel + 2, GlobalStatic.currentStage);
+        if ((GlobalStatic.currentLevel + 2) <= 100)
+            saveLoad.UnlockLevel(GlobalStatic.currentLevel + 2, GlobalStatic.currentStage);
 
-        if ((GlobalStatic.currentLevel + 3) > 100)
-            return;
-        saveLoad.UnlockLevel(GlobalStatic.currentLevel + 3, GlobalStatic.currentStage);
+        if ((GlobalStatic.currentLevel + 3) <= 100)
+            saveLoad.UnlockLevel(GlobalStatic.currentLevel + 3, GlobalStatic.currentStage);
 
         // A progress entry equal to 1 counts as a cleared level.
         int countLevel                      = 0;

@@ -20,7 +20,35 @@ public abstract class GameTest : IDisposable
 		GlobalStatic.isVerification = false;
 	}
 
-	public void Dispose () { File.Delete (prefsFile); }
+	protected readonly string apiFolder = Path.Combine (Path.GetTempPath (), "catmaze-api-" + Guid.NewGuid ().ToString ("N"));
+
+	public void Dispose ()
+	{
+		File.Delete (prefsFile);
+		if (Directory.Exists (apiFolder))
+			Directory.Delete (apiFolder, true);
+	}
+
+	/// <summary>The stand-in's documents, with the ones given in their place.</summary>
+	protected string Api (params string[] fileThenJson)
+	{
+		Directory.CreateDirectory (apiFolder);
+		foreach (var file in Directory.GetFiles (Path.Combine (AppContext.BaseDirectory, "api")))
+			File.Copy (file, Path.Combine (apiFolder, Path.GetFileName (file)));
+		for (int i = 0; i < fileThenJson.Length; i += 2)
+			File.WriteAllText (Path.Combine (apiFolder, fileThenJson[i]), fileThenJson[i + 1]);
+		return apiFolder;
+	}
+
+	protected static string CampaignJson (string appliable)
+	{
+		return "{\"campaign\":[{\"title\":\"T\",\"text\":\"line 1\\nline 2\",\"date\":\"D\",\"deadline\":\"E\",\"dialog\":\"G\",\"appliable\":\"" + appliable + "\"}]}";
+	}
+
+	protected static string Window (int fromDays, int toDays)
+	{
+		return DateTime.Now.AddDays (fromDays).ToString ("yyyy/MM/dd HH:mm:ss") + "~" + DateTime.Now.AddDays (toDays).ToString ("yyyy/MM/dd HH:mm:ss");
+	}
 
 	/// <summary>Starts, waits for the main menu, and walks on with the clicks given, a second each.</summary>
 	protected static void Start (bool offline, string apiFolder = null, params string[] clicks)

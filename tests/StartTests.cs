@@ -25,4 +25,16 @@ public class StartTests : GameTest
 		Assert.True (GlobalStatic.lockMedium && GlobalStatic.lockHard);
 		Assert.True (Kayac.Lobi.SDK.LobiCoreBridge.IsSignedIn ());
 	}
+
+	[Fact]
+	public void TheMenuWalkReachesTheMazeWithFortySeconds ()
+	{
+		Start (true, null, "btStartGame", "btEasy");
+		Assert.Equal ("3.LevelSelect", Scene);
+		Click ("Level 1");
+		Assert.Equal ("4.Countdown", Scene);
+		Player.Wait (4);
+		Assert.Equal ("5.GameScene", Scene);
+		Assert.Equal (40f, Find<GameSceneManager> ().timerSlider.maxValue);
+	}
 }
