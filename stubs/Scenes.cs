@@ -185,7 +185,9 @@ public static class Scenes
 		countdown.number = Many ("number", 3, n => Add<Image> (n, countdown.transform));
 		foreach (var number in countdown.number)
 			number.color = new Color (1, 1, 1, 0.3f);
-		Add<AudioSource> ("Countdown Audio").clip = Clips ("countdown", 1)[0];
+		var sound = Add<AudioSource> ("Countdown Audio");
+		sound.clip = Clips ("countdown", 1)[0];
+		sound.clip.length = 3f;
 	}
 
 	private static void Game ()

@@ -40,6 +40,15 @@ public abstract class GameTest : IDisposable
 		return apiFolder;
 	}
 
+	/// <summary>A save whose levels start with the states given, the rest locked.</summary>
+	protected void Save (int[] easy, int[] medium = null, int[] hard = null)
+	{
+		Func<int[], string> text = first => string.Concat (Enumerable.Range (0, 100).Select (i => (first != null && i < first.Length ? first[i] : -1) + " "));
+		File.WriteAllText (prefsFile, System.Text.Json.JsonSerializer.Serialize (new System.Collections.Generic.Dictionary<string, string> {
+			{ SaveLoadmanager.EASY_MAP_KEY, text (easy) }, { SaveLoadmanager.MEDIUM_MAP_KEY, text (medium) }, { SaveLoadmanager.HARD_MAP_KEY, text (hard) }
+		}));
+	}
+
 	protected static string CampaignJson (string appliable)
 	{
 		return "{\"campaign\":[{\"title\":\"T\",\"text\":\"line 1\\nline 2\",\"date\":\"D\",\"deadline\":\"E\",\"dialog\":\"G\",\"appliable\":\"" + appliable + "\"}]}";
