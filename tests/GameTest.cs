@@ -68,6 +68,28 @@ public abstract class GameTest : IDisposable
 			Click (name);
 	}
 
+	/// <summary>Walks from the menu through a mode's level select and the countdown into the maze.</summary>
+	protected static GameSceneManager Play (bool offline, string apiFolder, string mode, int level)
+	{
+		Start (offline, apiFolder, "btStartGame", mode, "Level " + level);
+		Player.Wait (4);
+		Assert.Equal ("5.GameScene", Scene);
+		return Find<GameSceneManager> ();
+	}
+
+	/// <summary>Steers the placeholder maze's way: right, down, then left into the goal.</summary>
+	protected static void WalkToGoal ()
+	{
+		Input.Press (0.8f, 0.2125f);
+		Player.Wait (2);
+		Input.Press (0.5f, 0.1f);
+		Player.Wait (1);
+		Input.Press (0.2f, 0.2125f);
+		Player.Wait (2);
+		Input.Release ();
+		Player.Wait (0.1f);
+	}
+
 	protected static void Click (string name)
 	{
 		Assert.True (Engine.Click (name), "no active button " + name);
