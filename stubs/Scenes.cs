@@ -57,13 +57,6 @@ public static class Scenes
 
 	private static T Add<T> (string name, Transform parent = null) where T : Component { return Obj (name, parent).AddComponent<T> (); }
 
-	private static Text Label (string name, Transform parent, string text = "")
-	{
-		var label = Add<Text> (name, parent);
-		label.text = text;
-		return label;
-	}
-
 	private static T[] Many<T> (string name, int count, Func<string, T> make) { return Enumerable.Range (0, count).Select (i => make (name + i)).ToArray (); }
 
 	private static Sprite[] Sprites (string name, int count) { return Many (name, count, n => new Sprite { name = n }); }
@@ -72,7 +65,17 @@ public static class Scenes
 
 	private static void SetPrivate (object target, string field, object value)
 	{
-		target.GetType ().GetField (field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue (target, value);
+		target.GetType ().GetField (field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue (target, value);
+	}
+
+	/// <summary>Fills each named field with a placeholder of its type (a component or an object), named after it, under parent.</summary>
+	private static void Fill (Component owner, Transform parent, params string[] fields)
+	{
+		foreach (var field in fields) {
+			var type = owner.GetType ().GetField (field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).FieldType;
+			var placeholder = Obj (field, parent);
+			SetPrivate (owner, field, type == typeof(GameObject) ? (object)placeholder : placeholder.AddComponent (type));
+		}
 	}
 
 	private static T PrefabOf<T> (string name, string tag = "Untagged") where T : Component
@@ -85,13 +88,7 @@ public static class Scenes
 		var view = Add<CampaignView> (name, parent);
 		view.gameObject.SetActive (false);
 		var t = view.transform;
-		view.mainPanel = Add<Image> ("mainPanel", t);
-		view.title = Label ("title", t);
-		view.text = Label ("text", t);
-		view.date = Label ("date", t);
-		view.deadline = Label ("deadline", t);
-		view.dialougue = Label ("dialougue", t);
-		view.btShareCampaign = Add<Button> ("btShareCampaign", t);
+		Fill (view, t, "mainPanel", "title", "text", "date", "deadline", "dialougue", "btShareCampaign");
 		return view.gameObject;
 	}
 
@@ -100,10 +97,7 @@ public static class Scenes
 		Add<SaveLoadmanager> ("SaveLoadmanager");
 		Add<SplashScene> ("SplashScene");
 		var nend = Add<NendHandler> ("NendHandler");
-		nend.iconOnMainScene = Add<NendAdIcon> ("iconOnMainScene");
-		nend.bannerOnMainScene = Add<NendAdBanner> ("bannerOnMainScene");
-		nend.rectangleInGame = Add<NendAdBanner> ("rectangleInGame");
-		nend.interstitialInGame = Add<NendAdInterstitial> ("interstitialInGame");
+		Fill (nend, null, "iconOnMainScene", "bannerOnMainScene", "rectangleInGame", "interstitialInGame");
 		// Last, so that the ad objects are there when its Init starts Bootstrap.
 		Add<AppConfig> ("AppConfig");
 	}
@@ -112,14 +106,7 @@ public static class Scenes
 	{
 		var menu = Add<MainMenuScene> ("MainMenuScene");
 		var t = menu.transform;
-		menu.btCampaign = Add<Button> ("btCampaign", t);
-		menu.btFacebook = Add<Button> ("btFacebook", t);
-		menu.btTwitter = Add<Button> ("btTwitter", t);
-		menu.btRanking = Add<Button> ("btRanking", t);
-		menu.btSoundToggle = Add<Button> ("btSoundToggle", t);
-		menu.btStartGame = Add<Button> ("btStartGame", t);
-		menu.btSuggestionApps = Add<Button> ("btSuggestionApps", t);
-		menu.imageSoundToggle = Add<Image> ("imageSoundToggle", t);
+		Fill (menu, t, "btCampaign", "btFacebook", "btTwitter", "btRanking", "btSoundToggle", "btStartGame", "btSuggestionApps", "imageSoundToggle");
 		menu.volumeToggle = Sprites ("volumeToggle", 2);
 		menu.campaignGroup = Campaign ("campaignGroup", t);
 		menu.btHideCampaign = Add<Button> ("btHideCampaign", menu.campaignGroup.transform);
@@ -130,33 +117,17 @@ public static class Scenes
 		Add<SaveLoadmanager> ("SaveLoadmanager");
 		var mode = Add<ModeSelectionScene> ("ModeSelectionScene");
 		var t = mode.transform;
-		mode.btBack = Add<Button> ("btBack", t);
-		mode.btEasy = Add<Button> ("btEasy", t);
-		mode.btMedium = Add<Button> ("btMedium", t);
-		mode.btHard = Add<Button> ("btHard", t);
-		mode.btMediumLock = Add<Button> ("btMediumLock", t);
-		mode.btHardLock = Add<Button> ("btHardLock", t);
-		mode.dialougePanel = Obj ("dialougePanel", t);
-		mode.btTwitter = Add<Button> ("btTwitter", mode.dialougePanel.transform);
-		mode.btFacebook = Add<Button> ("btFacebook", mode.dialougePanel.transform);
-		mode.btCancel = Add<Button> ("btCancel", mode.dialougePanel.transform);
-		mode.dialougePanelRating = Obj ("dialougePanelRating", t);
-		mode.btTwitter1 = Add<Button> ("btTwitter1", mode.dialougePanelRating.transform);
-		mode.btFacebook1 = Add<Button> ("btFacebook1", mode.dialougePanelRating.transform);
-		mode.btRateMe = Add<Button> ("btRateMe", mode.dialougePanelRating.transform);
-		mode.btCancle1 = Add<Button> ("btCancle1", mode.dialougePanelRating.transform);
-		mode.hardLockPanel = Obj ("hardLockPanel", t);
-		mode.btCancle2 = Add<Button> ("btCancle2", mode.hardLockPanel.transform);
+		Fill (mode, t, "btBack", "btEasy", "btMedium", "btHard", "btMediumLock", "btHardLock", "dialougePanel", "dialougePanelRating", "hardLockPanel");
+		Fill (mode, mode.dialougePanel.transform, "btTwitter", "btFacebook", "btCancel");
+		Fill (mode, mode.dialougePanelRating.transform, "btTwitter1", "btFacebook1", "btRateMe", "btCancle1");
+		Fill (mode, mode.hardLockPanel.transform, "btCancle2");
 	}
 
 	private static void LevelSelect ()
 	{
 		var map = Add<MapSelectionScene> ("MapSelectionScene");
 		var t = map.transform;
-		map.btLeftArrow = Add<Button> ("btLeftArrow", t);
-		map.btRightArrow = Add<Button> ("btRightArrow", t);
-		map.mapPanel = Add<Image> ("mapPanel", t);
-		map.StageImage = Add<Image> ("StageImage", t);
+		Fill (map, t, "btLeftArrow", "btRightArrow", "mapPanel", "StageImage");
 		map.dotImage = Many ("dotImage", 4, n => Add<Image> (n, t));
 		map.arrowImage = Many ("arrowImage", 2, n => Add<Image> (n, t));
 		map.arrowSprite = Sprites ("arrowSprite", 4);
@@ -170,10 +141,8 @@ public static class Scenes
 			var icon = Add<MapIcon> ("Level " + level, map.mapPanel.transform);
 			var i = icon.transform;
 			icon.thisButton = icon.gameObject.AddComponent<Button> ();
-			icon.backgroundImage = Add<Image> ("backgroundImage", i);
-			icon.lockImage = Add<Image> ("lockImage", i);
-			icon.coinImage = Add<Image> ("coinImage", i);
-			icon.levelInformation = Label ("levelInformation", i, level.ToString ());
+			Fill (icon, i, "backgroundImage", "lockImage", "coinImage", "levelInformation");
+			icon.levelInformation.text = level.ToString ();
 			icon.backgroundSprite = backgroundSprite;
 			icon.coinSprite = coinSprite;
 		}
@@ -199,32 +168,22 @@ public static class Scenes
 		var ui = Obj ("MAIN USER INTERFACE").transform;
 		var main = Obj ("Main UI", ui).transform;
 		var manager = Add<GameSceneManager> ("GameSceneManager");
-		manager.timerSlider = Add<Slider> ("timerSlider", main);
-		manager.timerText = Label ("timerText", main);
-		manager.stageInformation = Label ("stageInformation", main);
-		manager.btPause = Add<Button> ("btPause", main);
-		manager.pauseImage = Add<Image> ("pauseImage", main);
-		manager.pauseMenu = Obj ("pauseMenu", ui, false);
-		manager.btContinue = Add<Button> ("btContinue", manager.pauseMenu.transform);
-		manager.btMainMenu = Add<Button> ("btMainMenu", manager.pauseMenu.transform);
-		manager.btRestart = Add<Button> ("btRestart", manager.pauseMenu.transform);
+		Fill (manager, main, "timerSlider", "timerText", "stageInformation", "btPause", "pauseImage");
+		Fill (manager, ui, "pauseMenu", "resumeMenu", "additionalSource", "analogController");
+		Fill (manager, manager.pauseMenu.transform, "btContinue", "btMainMenu", "btRestart");
+		Fill (manager, manager.resumeMenu.transform, "btContinueWithAds");
+		manager.pauseMenu.SetActive (false);
+		manager.resumeMenu.SetActive (false);
 		// LoseScene's buttons are empty; the lose menu's buttons are wired to GameSceneManager.
 		manager.loseMenu = Add<LoseScene> ("loseMenu", ui).gameObject;
 		manager.loseMenu.SetActive (false);
 		var lose = manager.loseMenu.transform;
-		manager.btWatchAd = Add<Button> ("btWatchAd", lose);
-		manager.adsTimer = Label ("adsTimer", manager.btWatchAd.transform);
-		manager.btLoseMainMenu = Add<Button> ("btLoseMainMenu", lose);
-		manager.btFacebook = Add<Button> ("btFacebook", lose);
-		manager.btTwitter = Add<Button> ("btTwitter", lose);
-		manager.resumeMenu = Obj ("resumeMenu", ui, false);
-		manager.btContinueWithAds = Add<Button> ("btContinueWithAds", manager.resumeMenu.transform);
+		Fill (manager, lose, "btWatchAd", "btLoseMainMenu", "btFacebook", "btTwitter");
+		Fill (manager, manager.btWatchAd.transform, "adsTimer");
 		manager.darkAura = Add<Animator> ("darkAura").gameObject;
 		SetPrivate (manager, "additionalFX", Clips ("additionalFX", 5));
-		SetPrivate (manager, "additionalSource", Add<AudioSource> ("additionalSource"));
 
 		// The stick: a 3D collider over the screen around (50 %, 21 %).
-		manager.analogController = Obj ("analogController");
 		var analog = manager.analogController.transform;
 		var stick = Add<BoxCollider> ("Stick", analog);
 		stick.gameObject.tag = "GameController";
@@ -243,19 +202,11 @@ public static class Scenes
 		player.arrowRenderer = Many ("arrowRenderer", 4, n => Add<SpriteRenderer> (n, analog));
 
 		var creator = Add<MapCreator> ("MapCreator");
-		SetPrivate (creator, "dummy", PrefabOf<BoxCollider2D> ("dummy"));
-		SetPrivate (creator, "Wall", PrefabOf<BoxCollider2D> ("Wall"));
-		SetPrivate (creator, "Goal", PrefabOf<BoxCollider2D> ("Goal", "Goal"));
-		SetPrivate (creator, "Coffee", PrefabOf<BoxCollider2D> ("Coffee", "Coffee"));
-		SetPrivate (creator, "Fish", PrefabOf<BoxCollider2D> ("Fish", "Fish"));
-		creator.bushWall = PrefabOf<BoxCollider2D> ("bushWall");
-		creator.rockWall = PrefabOf<BoxCollider2D> ("rockWall");
-		creator.brickWall = PrefabOf<BoxCollider2D> ("brickWall");
+		foreach (var name in new[] { "dummy", "Wall", "Goal", "Coffee", "Fish", "bushWall", "rockWall", "brickWall" })
+			SetPrivate (creator, name, PrefabOf<BoxCollider2D> (name, name == "Goal" || name == "Coffee" || name == "Fish" ? name : "Untagged"));
 		creator.cardCollider = Many ("cardCollider", 4, n => (Collider2D)PrefabOf<BoxCollider2D> (n));
-		creator.sandBackground = PrefabOf<SpriteRenderer> ("sandBackground").gameObject;
-		creator.cardBackground = PrefabOf<SpriteRenderer> ("cardBackground").gameObject;
-		creator.grassBackground = PrefabOf<SpriteRenderer> ("grassBackground").gameObject;
-		creator.brickBackground = PrefabOf<SpriteRenderer> ("brickBackground").gameObject;
+		foreach (var name in new[] { "sandBackground", "cardBackground", "grassBackground", "brickBackground" })
+			SetPrivate (creator, name, PrefabOf<SpriteRenderer> (name).gameObject);
 	}
 
 	private static void Win ()
@@ -264,16 +215,9 @@ public static class Scenes
 		var win = Add<WinScene> ("WinScene");
 		var t = win.transform;
 		win.campaignPanel = Campaign ("campaignPanel", t);
-		win.btHideCampaign = Add<Button> ("btHideCampaign", win.campaignPanel.transform);
-		win.btMapSelect = Add<Button> ("btMapSelect", t);
-		win.btCampaign = Add<Button> ("btCampaign", t);
-		win.btNextLevel = Add<Button> ("btNextLevel", t);
-		win.btMainMenu = Add<Button> ("btMainMenu", t);
-		win.btFacebook = Add<Button> ("btFacebook", t);
-		win.btTwitter = Add<Button> ("btTwitter", t);
-		win.stageImage = Add<Image> ("stageImage", t);
+		Fill (win, win.campaignPanel.transform, "btHideCampaign");
+		Fill (win, t, "btMapSelect", "btCampaign", "btNextLevel", "btMainMenu", "btFacebook", "btTwitter", "stageImage", "winnerBell");
 		win.stageSprite = Sprites ("stageSprite", 3);
-		win.winnerBell = Add<AudioSource> ("winnerBell", t);
 		win.winnerBell.clip = Clips ("winnerBell", 1)[0];
 	}
 }
