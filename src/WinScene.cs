@@ -43,14 +43,8 @@ public class WinScene : MonoBehaviour
         saveLoad.ClearLevel(GlobalStatic.currentLevel, GlobalStatic.currentStage);
 
         // Unlocks up to three levels ahead, never past 100.
-        if ((GlobalStatic.currentLevel + 1) <= 100)
-            saveLoad.UnlockLevel(GlobalStatic.currentLevel + 1, GlobalStatic.currentStage);
-
-        if ((GlobalStatic.currentLevel + 2) <= 100)
-            saveLoad.UnlockLevel(GlobalStatic.currentLevel + 2, GlobalStatic.currentStage);
-
-        if ((GlobalStatic.currentLevel + 3) <= 100)
-            saveLoad.UnlockLevel(GlobalStatic.currentLevel + 3, GlobalStatic.currentStage);
+        for (int next = GlobalStatic.currentLevel + 1; next <= GlobalStatic.currentLevel + 3 && next <= 100; next++)
+            saveLoad.UnlockLevel(next, GlobalStatic.currentStage);
 
         // A progress entry equal to 1 counts as a cleared level.
         int countLevel                      = 0;

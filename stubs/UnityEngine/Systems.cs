@@ -94,7 +94,7 @@ namespace UnityEngine
 		private static Dictionary<string, string> Values {
 			get {
 				if (values == null)
-					values = File.Exists (FilePath) ? JsonSerializer.Deserialize<Dictionary<string, string>> (File.ReadAllText (FilePath)) : new Dictionary<string, string> ();
+					values = File.Exists (FilePath) && new FileInfo (FilePath).Length > 0 ? JsonSerializer.Deserialize<Dictionary<string, string>> (File.ReadAllText (FilePath)) : new Dictionary<string, string> ();
 				return values;
 			}
 		}
