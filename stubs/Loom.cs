@@ -11,12 +11,15 @@ public class Loom : MonoBehaviour
 
 	public static void QueueOnMainThread (Action action)
 	{
-		lock (queue)
+		lock (queue) {
+			// A new runner starts a new run of the player: what the old one left is dropped.
+			if (runner == null) {
+				queue.Clear ();
+				var go = new GameObject ("Loom");
+				DontDestroyOnLoad (go);
+				runner = go.AddComponent<Loom> ();
+			}
 			queue.Add (action);
-		if (runner == null) {
-			var go = new GameObject ("Loom");
-			DontDestroyOnLoad (go);
-			runner = go.AddComponent<Loom> ();
 		}
 	}
 

@@ -170,10 +170,9 @@ namespace UnityEngine
 
 	public class Coroutine
 	{
-		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator> ();
+		internal IEnumerator routine;
 		internal MonoBehaviour owner;
 		internal Func<bool> waitUntil;
-		internal bool done;
 	}
 
 	public class YieldInstruction { }
