@@ -19,9 +19,11 @@ public static class Player
 		Engine.Reset ();
 		if (server != null)
 			server.Dispose ();
-		server = new ApiServer (apiFolder ?? Path.Combine (AppContext.BaseDirectory, "api"));
+		var folder = apiFolder ?? Path.Combine (AppContext.BaseDirectory, "api");
+		server = new ApiServer (folder);
 		Environment.SetEnvironmentVariable ("http_proxy", "http://127.0.0.1:" + server.Port);
-		if (!Directory.Exists (apiFolder ?? AppContext.BaseDirectory))
+		// Stopped at once, the server leaves its port closed: requests to it are refused.
+		if (!Directory.Exists (folder))
 			server.Dispose ();
 		Application.internetReachability = offline ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
 		Application.LoadLevel ("0.SplashScene");
