@@ -8,8 +8,6 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-	const string DefaultText = "ハマる、かわいいねこの迷路ゲーム #激ムズ！にゃんぷー迷路 http://bit.ly/nekomeiro";
-
 	static string Sprite (string name) { return GameObject.Find (name).GetComponent<Image> ().sprite.name; }
 
 	[Fact]
@@ -46,9 +44,11 @@ public class MenuTests : GameTest
 		Engine.Step ();
 		Assert.False (Printed ("[Share]"));
 		Player.Wait (0.5f);
-		Assert.True (Printed ("[Share] intent 'SHARE FACEBOOK CAPTION' '" + DefaultText + "' package 'facebook.katana'"));
+		var text = UnitySocialSharing.Instance.sharedText;
+		Assert.Matches ("^ハマる、かわいいねこの迷路ゲーム #激ムズ！\\S+ " + Regex.Escape (AppConfig.APPLICATION_URL_COMMON) + "$", text);
+		Assert.True (Printed ("[Share] intent 'SHARE FACEBOOK CAPTION' '" + text + "' package 'facebook.katana'"));
 		Click ("btTwitter");
-		Assert.True (Printed ("[Application] OpenURL http://twitter.com/intent/tweet?text=" + WebUtility.UrlEncode (DefaultText) + "&lang=en"));
+		Assert.True (Printed ("[Application] OpenURL http://twitter.com/intent/tweet?text=" + WebUtility.UrlEncode (text) + "&lang=en"));
 	}
 
 	[Fact]
@@ -96,7 +96,7 @@ public class MenuTests : GameTest
 	public void RateMeOpensTheStoreAndUnlocksMedium ()
 	{
 		Start (false, null, "btStartGame", "btMediumLock", "btRateMe");
-		Assert.True (Printed ("[Application] OpenURL https://play.google.com/store/apps/details?id=com.taldanor.nekomeiro"));
+		Assert.Contains ("[Application] OpenURL " + AppConfig.APPLICATION_URL_ANDROID, Engine.Lines);
 		Assert.False (GlobalStatic.lockMedium);
 		Assert.False (Active ("btMediumLock") || Active ("dialougePanelRating"));
 	}
