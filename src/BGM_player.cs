@@ -32,7 +32,8 @@ public class BGM_player:MonoBehaviour{
 		if (MonobehavourSingleton<SceneHandler>.Instance.CurrentScene == SceneType.Countdown ||
 			MonobehavourSingleton<SceneHandler>.Instance.CurrentScene == SceneType.Gameplay) {
 			s.volume =  0f * GlobalStatic.soundVolume;
-			s.Play();
+			if (!s.isPlaying)
+				s.Play();
 		} else {
 			s.volume =  1f * GlobalStatic.soundVolume;		
 		}

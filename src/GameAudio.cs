@@ -15,8 +15,10 @@ public class GameAudio : MonoBehaviour {
 		s = gameObject.GetComponent<AudioSource>();
 
 		// Random.Range with int bounds excludes the upper bound, so only the first four clips are
-		// used. inGame_BGM needs at least four clips.
-		s.clip = inGame_BGM[Random.Range(0,4)];
+		// used. inGame_BGM needs at least four clips; a GameAudio created by Instance has none and
+		// stays silent.
+		if (inGame_BGM.Count > 0)
+			s.clip = inGame_BGM[Random.Range(0,4)];
 		s.Play();
 
 		s.volume = 1f * GlobalStatic.soundVolume;
@@ -29,9 +31,9 @@ public class GameAudio : MonoBehaviour {
 			
 
 			if (_instance == null) {
-				// If no GameAudio exists, one is created. Its Awake then runs
-				// GetComponent<AudioSource> on a new object.
-				GameObject singletonObject = new GameObject ("GameAudio", typeof (GameAudio));
+				// If no GameAudio exists, one is created with the AudioSource that its Awake
+				// looks for.
+				GameObject singletonObject = new GameObject ("GameAudio", typeof (AudioSource), typeof (GameAudio));
 				_instance = singletonObject.GetComponent<GameAudio> ();
 			}
 

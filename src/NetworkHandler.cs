@@ -23,7 +23,7 @@ public class NetworkHandler : MonobehavourSingleton<NetworkHandler>
 	}
 
 	/// <summary>
-	/// Fetches campaign settings. Only a response with a "campaign" key replaces
+	/// Fetches campaign settings. Only a response whose "campaign" list holds an entry replaces
 	/// GlobalStatic.campaignInfo. The callback gets the transport status, not whether parsing found
 	/// anything.
 	/// </summary>
@@ -36,7 +36,7 @@ public class NetworkHandler : MonobehavourSingleton<NetworkHandler>
 			if (status)
 			{
 				var dictData = Json.Deserialize(message) as Dictionary<string, object>;
-				if (dictData.ContainsKey("campaign"))
+				if (dictData.ContainsKey("campaign") && (dictData["campaign"] as List<object>).Count > 0)
 				{
 					var listData = dictData["campaign"] as List<object>;
 					// Only the first campaign entry is read; any later entries are ignored.

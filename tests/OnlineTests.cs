@@ -28,12 +28,14 @@ public class OnlineTests : GameTest
 		Assert.False (Active ("btCampaign"));
 	}
 
-	[Fact]
-	public void AnUnreachableServerStillOpensTheMenu ()
+	[Theory]
+	[InlineData (null)]
+	[InlineData ("{\"campaign\":[]}")]
+	public void AnUnreachableServerOrNoRunningCampaignStillOpensTheMenu (string campaign)
 	{
-		Start (false, apiFolder);
+		Start (false, campaign == null ? apiFolder : Api ("campaign.json", campaign));
 		Assert.Equal ("1.MainMenu", Scene);
-		Assert.True (Printed ("Status: 'False'"));
+		Assert.Equal (campaign == null, Printed ("Status: 'False'"));
 		Assert.Null (GlobalStatic.campaignInfo);
 	}
 
