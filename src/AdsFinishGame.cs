@@ -58,7 +58,7 @@ public class AdsFinishGame : MonobehavourSingleton<AdsFinishGame>
 
         // Shows nothing unless the game is still paused on the win or gameplay screen after the
         // wait.
-        if ( !GameSceneManager.isPause || (MonobehavourSingleton<SceneHandler>.Instance.CurrentScene != SceneType.WinScene && MonobehavourSingleton<SceneHandler>.Instance.CurrentScene != SceneType.Gameplay))
+        if ( !GameSceneManager.isPause || (SceneHandler.Instance.CurrentScene != SceneType.WinScene && SceneHandler.Instance.CurrentScene != SceneType.Gameplay))
             yield break;
 
         // Clears any leftover banner or rectangle so only one ad is on screen.

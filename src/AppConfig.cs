@@ -33,11 +33,11 @@ public class AppConfig : MonobehavourSingleton<AppConfig>
     {
         // Uses the instance's BundleAndroid field, so an inspector override changes the Play Store
         // link.
-        APPLICATION_URL_ANDROID = "https://play.google.com/store/apps/details?id=" + MonobehavourSingleton<AppConfig>.Instance.BundleAndroid;
+        APPLICATION_URL_ANDROID = "https://play.google.com/store/apps/details?id=" + Instance.BundleAndroid;
         APPLICATION_URL_IOS = "https://itunes.apple.com/us/app/neko-mi-lu/id995967923";
         // Kept across scenes so the config stays reachable after the first scene unloads.
         DontDestroyOnLoad (gameObject);
         // Touching Bootstrap's Instance runs its Init, which begins the whole start-up sequence.
-        MonobehavourSingleton<Bootstrap>.Instance.Start ();
+        Bootstrap.Instance.Start ();
     }
 }

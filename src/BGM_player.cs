@@ -29,8 +29,8 @@ public class BGM_player:MonoBehaviour{
 	{
 		// Music keeps playing but at zero volume during countdown and gameplay; elsewhere volume
 		// follows the global sound setting.
-		if (MonobehavourSingleton<SceneHandler>.Instance.CurrentScene == SceneType.Countdown ||
-			MonobehavourSingleton<SceneHandler>.Instance.CurrentScene == SceneType.Gameplay) {
+		if (SceneHandler.Instance.CurrentScene == SceneType.Countdown ||
+			SceneHandler.Instance.CurrentScene == SceneType.Gameplay) {
 			s.volume =  0f * GlobalStatic.soundVolume;
 			if (!s.isPlaying)
 				s.Play();

@@ -42,17 +42,17 @@ public class Bootstrap : MonobehavourSingleton<Bootstrap>
             Invoke ("LoadFirstScene", 0.1f);
             return;
         }
-        MonobehavourSingleton<NetworkHandler>.Instance.GetAPIAdsSetting (null);
+        NetworkHandler.Instance.GetAPIAdsSetting (null);
 
         // The menu opens only after verification and then the campaign request finish, whatever
         // their result.
-        MonobehavourSingleton<NetworkHandler>.Instance.GetAPIVerification (isVerification => {
-            MonobehavourSingleton<NetworkHandler>.Instance.GetAPICampaign (isSuccess => {
+        NetworkHandler.Instance.GetAPIVerification (isVerification => {
+            NetworkHandler.Instance.GetAPICampaign (isSuccess => {
                 LoadFirstScene ();
             });
         });
 
-        MonobehavourSingleton<NetworkHandler>.Instance.GetAPILocalNotification (isSuccess => {
+        NetworkHandler.Instance.GetAPILocalNotification (isSuccess => {
             if(isSuccess && GlobalStatic.notices.Count > 0)
             {
                 // Picks one notice at random; an empty notice list leaves the reminder text
@@ -60,9 +60,9 @@ public class Bootstrap : MonobehavourSingleton<Bootstrap>
                 var notice = GlobalStatic.notices[Random.Range(0, GlobalStatic.notices.Count)];
                 // With empty contents, the app name becomes the title and the notice title becomes
                 // the body.
-                MonobehavourSingleton<DailyNotifyHandler>.Instance.SetNotifyAppearance(
+                DailyNotifyHandler.Instance.SetNotifyAppearance(
                     string.IsNullOrEmpty(notice.contents) 
-                    ? MonobehavourSingleton<AppConfig>.Instance.AppName 
+                    ? AppConfig.Instance.AppName 
                     : notice.title,
                     string.IsNullOrEmpty(notice.contents) ? notice.title : notice.contents);
             }
@@ -73,7 +73,7 @@ public class Bootstrap : MonobehavourSingleton<Bootstrap>
     {
         // Network callbacks may arrive off the main thread, so scene loading is queued onto it.
         Loom.QueueOnMainThread (() => {
-            MonobehavourSingleton<SceneHandler>.Instance.Load (SceneType.MainMenu, false);
+            SceneHandler.Instance.Load (SceneType.MainMenu, false);
             BGM_player.Instance.Play();
         });
     }
@@ -87,13 +87,13 @@ public class Bootstrap : MonobehavourSingleton<Bootstrap>
     private void LoadAdsConfig ()
     {
 
-        MonobehavourSingleton<UnityAdsHandler>.Instance.Start ();
-        MonobehavourSingleton<Applipromotion>.Instance.Start ();
-        MonobehavourSingleton<GoogleAnalytics>.Instance.Start ();
-        MonobehavourSingleton<AdCropHandler>.Instance.Start ();
-        MonobehavourSingleton<iMobileHandler>.Instance.Start ();
-        MonobehavourSingleton<NendHandler>.Instance.StartHandler ();
-        MonobehavourSingleton<GoogleAdMobHandler>.Instance.Start ();
+        UnityAdsHandler.Instance.Start ();
+        Applipromotion.Instance.Start ();
+        GoogleAnalytics.Instance.Start ();
+        AdCropHandler.Instance.Start ();
+        iMobileHandler.Instance.Start ();
+        NendHandler.Instance.StartHandler ();
+        GoogleAdMobHandler.Instance.Start ();
 
     }
 

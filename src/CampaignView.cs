@@ -42,7 +42,7 @@ public class CampaignView : MonoBehaviour
 		panelHeight += dialougue.cachedTextGeneratorForLayout.lineCount * (dialougue.fontSize + dialougue.lineSpacing);
 		
 		// Outside the main menu the panel needs extra room, 250 here and 80 in the second pass.
-		if (MonobehavourSingleton<SceneHandler>.Instance.CurrentScene != SceneType.MainMenu)
+		if (SceneHandler.Instance.CurrentScene != SceneType.MainMenu)
 		{
 			panelHeight += 250.0f;
 		}
@@ -68,7 +68,7 @@ public class CampaignView : MonoBehaviour
 		panelHeight += deadline.rectTransform.sizeDelta.y;
 		panelHeight += dialougue.rectTransform.sizeDelta.y;
 		
-		if (MonobehavourSingleton<SceneHandler>.Instance.CurrentScene != SceneType.MainMenu)
+		if (SceneHandler.Instance.CurrentScene != SceneType.MainMenu)
 		{
 			panelHeight += 80.0f;
 		}
@@ -92,6 +92,6 @@ public class CampaignView : MonoBehaviour
 	{
 		// The random eight-digit number makes each shared text differ.
 		string tw = "ねこの迷路ゲームにハマってる！ギフト券もらえると嬉しいな ["+ Random.Range(10000000, 100000000).ToString() +"] #激ムズ！にゃんぷー迷路 "+"http://game.example/";
-		MonobehavourSingleton<UnitySocialSharing>.Instance.OnClickShare(UnitySocialSharing.SocialType.Twitter, tw);
+		UnitySocialSharing.Instance.OnClickShare(UnitySocialSharing.SocialType.Twitter, tw);
 	}
 }

@@ -43,6 +43,6 @@ public class CountDown : MonoBehaviour {
 		// After reaching zero, there is a short hold before the scene switch.
 		yield return new WaitForSeconds(1.25f);
 
-		MonobehavourSingleton<SceneHandler>.Instance.Load(SceneType.Gameplay, false);
+		SceneHandler.Instance.Load(SceneType.Gameplay, false);
 	}
 }

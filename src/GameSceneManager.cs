@@ -207,7 +207,7 @@ public class GameSceneManager : MonoBehaviour {
 		loseMenu.gameObject.SetActive(true);
 
 		StartCoroutine(adsCountDown());
-		MonobehavourSingleton<AdsFinishGame>.Instance.ShowAds ();
+		AdsFinishGame.Instance.ShowAds ();
 
 	}
 
@@ -221,7 +221,7 @@ public class GameSceneManager : MonoBehaviour {
 		btWatchAd.gameObject.SetActive(Application.internetReachability != NetworkReachability.NotReachable);
 
 		if(Application.platform == RuntimePlatform.Android && Application.internetReachability != NetworkReachability.NotReachable)
-			btWatchAd.gameObject.SetActive(MonobehavourSingleton<UnityAdsHandler>.Instance.IsReady);
+			btWatchAd.gameObject.SetActive(UnityAdsHandler.Instance.IsReady);
 
 		if(!btWatchAd.gameObject.activeSelf)
 			yield break;
@@ -270,7 +270,7 @@ public class GameSceneManager : MonoBehaviour {
 	}
 
 	void loadWinScene() {
-		MonobehavourSingleton<SceneHandler>.Instance.Load(SceneType.WinScene, true);
+		SceneHandler.Instance.Load(SceneType.WinScene, true);
 	}
 
 	private void OnPauseButtonClick() {
@@ -285,9 +285,9 @@ public class GameSceneManager : MonoBehaviour {
 		this.pauseImage.gameObject.SetActive(false);
 		this.analogController.gameObject.SetActive(false);
 
-		MonobehavourSingleton<NendHandler>.Instance.SetIconOnPause();
+		NendHandler.Instance.SetIconOnPause();
 
-		MonobehavourSingleton<AdsFinishGame>.Instance.ShowAds ();
+		AdsFinishGame.Instance.ShowAds ();
 
 	}
 
@@ -305,7 +305,7 @@ public class GameSceneManager : MonoBehaviour {
 		this.pauseImage.gameObject.SetActive(true);
 		this.analogController.gameObject.SetActive(true);
 
-		MonobehavourSingleton<NendHandler>.Instance.SetIconAds (false);
+		NendHandler.Instance.SetIconAds (false);
 	}
 
 	private void OnMainMenuButtonClick() {
@@ -314,7 +314,7 @@ public class GameSceneManager : MonoBehaviour {
 
 		isPause = false;
 
-		MonobehavourSingleton<SceneHandler>.Instance.Load(SceneType.MainMenu, false);
+		SceneHandler.Instance.Load(SceneType.MainMenu, false);
 
 	}
 
@@ -333,7 +333,7 @@ public class GameSceneManager : MonoBehaviour {
 			, levelName
 			, "http://share.example/game");
 
-		MonobehavourSingleton<UnitySocialSharing>.Instance.OnClickShare(type, text);
+		UnitySocialSharing.Instance.OnClickShare(type, text);
 	}
 
 	private void OnRestartButtonClick() {
@@ -342,7 +342,7 @@ public class GameSceneManager : MonoBehaviour {
 
 		isPause = false;
 
-		MonobehavourSingleton<SceneHandler>.Instance.Load(SceneType.Gameplay, false);
+		SceneHandler.Instance.Load(SceneType.Gameplay, false);
 	}
 
 	private void OnLoseMenuButtonClick() {
@@ -351,24 +351,24 @@ public class GameSceneManager : MonoBehaviour {
 
 		isPause = false;
 
-		MonobehavourSingleton<SceneHandler>.Instance.Load(SceneType.MainMenu, false);
+		SceneHandler.Instance.Load(SceneType.MainMenu, false);
 
 	}
 
 	private void OnViewAdsButtonClick() {
 		FXSound.Instance.PlayFXSound(()=> {
 
-			MonobehavourSingleton<Applipromotion>.Instance.onInitVideo += Instance_onInitVideo;
-			MonobehavourSingleton<Applipromotion>.Instance.InitVideoAds();
+			Applipromotion.Instance.onInitVideo += Instance_onInitVideo;
+			Applipromotion.Instance.InitVideoAds();
 		});
 
 	}
 
 	void Instance_onInitVideo (bool initSuccess)
 	{
-		MonobehavourSingleton<Applipromotion>.Instance.onInitVideo -= Instance_onInitVideo;
+		Applipromotion.Instance.onInitVideo -= Instance_onInitVideo;
 		if(initSuccess) {
-			MonobehavourSingleton<Applipromotion>.Instance.PlayVideoAds(onPlayVideoFinish);
+			Applipromotion.Instance.PlayVideoAds(onPlayVideoFinish);
 		}
 	}
 
@@ -379,7 +379,7 @@ public class GameSceneManager : MonoBehaviour {
 	void onPlayVideoFinish(bool isSuccess) {
 		if(!isSuccess)
 			return;
-		MonobehavourSingleton<NendHandler>.Instance.SetIconAds (false);
+		NendHandler.Instance.SetIconAds (false);
 
 		loseMenu.gameObject.SetActive(false);
 		resumeMenu.gameObject.SetActive(true);
@@ -407,7 +407,7 @@ public class GameSceneManager : MonoBehaviour {
 		isVideoReward = false;
 		isLose = false;
 
-		MonobehavourSingleton<NendHandler>.Instance.SetIconAds (false);
+		NendHandler.Instance.SetIconAds (false);
 	}
 
 	public void GamePause() {

@@ -31,12 +31,12 @@ public class MainMenuScene : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		MonobehavourSingleton<iMobileHandler>.Instance.ShowTextPopup();
+		iMobileHandler.Instance.ShowTextPopup();
 	}
 	
 	void OnEnable()
 	{
-		MonobehavourSingleton<AdCropHandler>.Instance.Show();
+		AdCropHandler.Instance.Show();
 		
 		btSuggestionApps.gameObject.SetActive(Application.platform != RuntimePlatform.IPhonePlayer);
 		
@@ -76,24 +76,24 @@ public class MainMenuScene : MonoBehaviour
 	void OnStartGameButtonClick()
 	{
 		FXSound.Instance.PlayFXSound(null);
-		MonobehavourSingleton<SceneHandler>.Instance.Load(SceneType.ModeSelect);
+		SceneHandler.Instance.Load(SceneType.ModeSelect);
 	}
 
 	void OnCampaignButtonClick()
 	{
 		FXSound.Instance.PlayFXSound(null);
-		MonobehavourSingleton<NendHandler>.Instance.SetIconAds(false);
+		NendHandler.Instance.SetIconAds(false);
 		campaignGroup.gameObject.SetActive(true);
 	}
 
 	void OnFacebookButtonClick()
 	{	
-		MonobehavourSingleton<UnitySocialSharing>.Instance.OnClickShare(UnitySocialSharing.SocialType.Facebook, string.Empty);
+		UnitySocialSharing.Instance.OnClickShare(UnitySocialSharing.SocialType.Facebook, string.Empty);
 	}
 	
 	void OnTwitterButtonClick()
 	{	
-		MonobehavourSingleton<UnitySocialSharing>.Instance.OnClickShare(UnitySocialSharing.SocialType.Twitter, string.Empty);
+		UnitySocialSharing.Instance.OnClickShare(UnitySocialSharing.SocialType.Twitter, string.Empty);
 	}
 	
 	void OnSoundButtonClick()
@@ -108,7 +108,7 @@ public class MainMenuScene : MonoBehaviour
 	void OnSuggestionButtonClick()
 	{
 		FXSound.Instance.PlayFXSound(delegate {
-			MonobehavourSingleton<Applipromotion>.Instance.SuggestionApp();
+			Applipromotion.Instance.SuggestionApp();
 		});
 	}
 	
@@ -136,7 +136,7 @@ public class MainMenuScene : MonoBehaviour
 	
 	void OnButtonHideCampaignClick()
 	{
-		MonobehavourSingleton<NendHandler>.Instance.SetIconAds(true);		
+		NendHandler.Instance.SetIconAds(true);		
 		FXSound.Instance.PlayFXSound(null);
 		campaignGroup.gameObject.SetActive(false);
 	}

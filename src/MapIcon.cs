@@ -84,6 +84,6 @@ public class MapIcon : MonoBehaviour {
 		GlobalStatic.currentLevel = levelNumber;
 		// Time limit drops by 10 per stage: 40, 30, 20 seconds for stages 1 to 3.
 		GlobalStatic.currentTimer = 40 - (10 * (GlobalStatic.currentStage - 1));
-		MonobehavourSingleton<SceneHandler>.Instance.Load(SceneType.Countdown);
+		SceneHandler.Instance.Load(SceneType.Countdown);
 	}
 }

@@ -179,6 +179,6 @@ public class MapSelectionScene : MonoBehaviour
 	public void backButton()
 	{
 		FXSound.Instance.PlayFXSound(null);
-		MonobehavourSingleton<SceneHandler>.Instance.Load(SceneType.ModeSelect);
+		SceneHandler.Instance.Load(SceneType.ModeSelect);
 	}
 }

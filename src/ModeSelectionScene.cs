@@ -102,28 +102,28 @@ public class ModeSelectionScene : MonoBehaviour
 	void OnBackButtonClick()
 	{
 		soundEffect.PlayFXSound(null);		
-		MonobehavourSingleton<SceneHandler>.Instance.Load(SceneType.MainMenu);
+		SceneHandler.Instance.Load(SceneType.MainMenu);
 	}
 	
 	void OnEasyButtonClick()
 	{
 		soundEffect.PlayFXSound(null);
 		GlobalStatic.currentStage = 1;
-		MonobehavourSingleton<SceneHandler>.Instance.Load(SceneType.LevelSelect);
+		SceneHandler.Instance.Load(SceneType.LevelSelect);
 	}
 	
 	void OnMediumButtonClick()
 	{
 		soundEffect.PlayFXSound(null);
 		GlobalStatic.currentStage = 2;
-		MonobehavourSingleton<SceneHandler>.Instance.Load(SceneType.LevelSelect);
+		SceneHandler.Instance.Load(SceneType.LevelSelect);
 	}
 	
 	void OnHardButtonClick()
 	{
 		soundEffect.PlayFXSound(null);
 		GlobalStatic.currentStage = 3;
-		MonobehavourSingleton<SceneHandler>.Instance.Load(SceneType.LevelSelect);
+		SceneHandler.Instance.Load(SceneType.LevelSelect);
 	}
 	
 	void OnMediumLockButtonClick()
@@ -152,13 +152,13 @@ public class ModeSelectionScene : MonoBehaviour
 	
 	void OnTwitterButtonClick()
 	{	
-		MonobehavourSingleton<UnitySocialSharing>.Instance.onShareCompleted += Instance_onShareCompleted;
-		MonobehavourSingleton<UnitySocialSharing>.Instance.OnClickShare(UnitySocialSharing.SocialType.Twitter, string.Empty);
+		UnitySocialSharing.Instance.onShareCompleted += Instance_onShareCompleted;
+		UnitySocialSharing.Instance.OnClickShare(UnitySocialSharing.SocialType.Twitter, string.Empty);
 	}
 	
 	void Instance_onShareCompleted (UnitySocialSharing.SocialType type, bool result)
 	{
-		MonobehavourSingleton<UnitySocialSharing>.Instance.onShareCompleted -= Instance_onShareCompleted;
+		UnitySocialSharing.Instance.onShareCompleted -= Instance_onShareCompleted;
 		
 		if (result)
 		{
@@ -170,8 +170,8 @@ public class ModeSelectionScene : MonoBehaviour
 	
 	void OnFacebookButtonClick()
 	{	
-		MonobehavourSingleton<UnitySocialSharing>.Instance.onShareCompleted += Instance_onShareCompleted;
-		MonobehavourSingleton<UnitySocialSharing>.Instance.OnClickShare(UnitySocialSharing.SocialType.Facebook, string.Empty);
+		UnitySocialSharing.Instance.onShareCompleted += Instance_onShareCompleted;
+		UnitySocialSharing.Instance.OnClickShare(UnitySocialSharing.SocialType.Facebook, string.Empty);
 	}
 	
 	void OnRateMeButtonClick()

@@ -26,7 +26,7 @@ public class NendHandler : MonobehavourSingleton<NendHandler>
 		UnityEngine.Object.DontDestroyOnLoad(bannerOnMainScene.gameObject);
 		UnityEngine.Object.DontDestroyOnLoad(rectangleInGame.gameObject);
 		UnityEngine.Object.DontDestroyOnLoad(interstitialInGame.gameObject);
-		MonobehavourSingleton<SceneHandler>.Instance.onChangeScene += Instance_onChangeScene;
+		SceneHandler.Instance.onChangeScene += Instance_onChangeScene;
 	}
 
 	public void StartHandler()

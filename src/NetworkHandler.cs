@@ -119,7 +119,7 @@ public class NetworkHandler : MonobehavourSingleton<NetworkHandler>
 			{
 				// System.Version treats unset parts as -1, so "1.2" and "1.2.0" are not Equal.
 				// Server and app must use the same number of parts.
-				var appVersion = new Version(MonobehavourSingleton<AppConfig>.Instance.AppVersion);
+				var appVersion = new Version(AppConfig.Instance.AppVersion);
 				var dictData = Json.Deserialize(message) as Dictionary<string, object>;
 				if (dictData.ContainsKey("versions"))
 				{

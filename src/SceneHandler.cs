@@ -68,7 +68,7 @@ public class SceneHandler : MonobehavourSingleton<SceneHandler>
 			case SceneType.LevelSelect:
 			case SceneType.Gameplay:
 			case SceneType.WinScene:
-				MonobehavourSingleton<GoogleAnalytics>.Instance.LogScreen(CurrentScene.ToString());
+				GoogleAnalytics.Instance.LogScreen(CurrentScene.ToString());
 				break;
 		}
 	}

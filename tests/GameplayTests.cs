@@ -130,7 +130,7 @@ public class GameplayTests : GameTest
 		Assert.Equal ("additionalFX0", GameObject.Find ("additionalSource").GetComponent<AudioSource> ().clip.name);
 		Assert.False (Active ("btWatchAd"));
 		Click ("btFacebook");
-		Assert.True (Printed ("'ふつう 1 ステージを失敗! #激ムズ！" + MonobehavourSingleton<AppConfig>.Instance.AppName + " http://share.example/game' package 'facebook.katana'"));
+		Assert.True (Printed ("'ふつう 1 ステージを失敗! #激ムズ！" + AppConfig.Instance.AppName + " http://share.example/game' package 'facebook.katana'"));
 		Click ("btLoseMainMenu");
 		Assert.Equal ("1.MainMenu", Scene);
 	}

@@ -43,7 +43,7 @@ public class OnlineTests : GameTest
 	public void ANoticeWithoutContentsUsesTheAppNameAsTitle ()
 	{
 		Start (false, Api ("notice.json", "{\"notice\":[{\"title\":\"Come back\",\"contents\":\"\"}]}"));
-		Assert.True (Printed ("DailyNotifyPlugin.SetNotifyAppearance(" + MonobehavourSingleton<AppConfig>.Instance.AppName + ", Come back)"));
+		Assert.True (Printed ("DailyNotifyPlugin.SetNotifyAppearance(" + AppConfig.Instance.AppName + ", Come back)"));
 		NotificationHandler.Instance.RegisterNotification ();
 		Assert.True (Printed ("[Notification] scheduled 1000 'Notification' 'Here is local notification' in 10 s"));
 	}

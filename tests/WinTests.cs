@@ -65,7 +65,7 @@ public class WinTests : GameTest
 		Click ("btHideCampaign");
 		Assert.True (!Active ("campaignPanel") && Find<NendAdIcon> ().shown);
 		Click ("btTwitter");
-		Assert.True (Printed ("text=" + System.Net.WebUtility.UrlEncode ("ふつう 5 ステージをクリア! #激ムズ！" + MonobehavourSingleton<AppConfig>.Instance.AppName + " http://share.example/game")));
+		Assert.True (Printed ("text=" + System.Net.WebUtility.UrlEncode ("ふつう 5 ステージをクリア! #激ムズ！" + AppConfig.Instance.AppName + " http://share.example/game")));
 		Click ("btNextLevel");
 		Assert.Equal ("4.Countdown", Scene);
 		Assert.Equal (6, GlobalStatic.currentLevel);
