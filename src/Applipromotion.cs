@@ -55,7 +55,7 @@ public class Applipromotion : MonobehavourSingleton<Applipromotion>
 		if (!wasInit)
 		{
 			APUnityPluginSetting aPUnityPluginSetting = new APUnityPluginSetting();
-			aPUnityPluginSetting.setParam(APUnityPluginSetting.callbackInitVideoAdObject, base.gameObject.name);
+			aPUnityPluginSetting.setParam(APUnityPluginSetting.callbackInitVideoAdObject, gameObject.name);
 			aPUnityPluginSetting.setParam(APUnityPluginSetting.iOSVideoAdAppkey, "YOUR_IOS_VIDEO_AD_APP_KEY");
 			aPUnityPluginSetting.setParam(APUnityPluginSetting.AndroidVideoAdAppKey, "YOUR_ANDROID_VIDEO_AD_APP_KEY");
 			APUnityPlugin.InitVideoAdd(aPUnityPluginSetting, InitVideoAdSuccess, InitVideoAdFailure);
@@ -75,7 +75,7 @@ public class Applipromotion : MonobehavourSingleton<Applipromotion>
 		Loom.QueueOnMainThread(delegate
 		{
 			APUnityPluginSetting aPUnityPluginSetting = new APUnityPluginSetting();
-			aPUnityPluginSetting.setParam(APUnityPluginSetting.callbackPrepareAdDelegateObject, base.gameObject.name);
+			aPUnityPluginSetting.setParam(APUnityPluginSetting.callbackPrepareAdDelegateObject, gameObject.name);
 			APUnityPlugin.PrepareAdDelegate(aPUnityPluginSetting, prepareAdSuccess, prepareAdFailure);
 		});
 	}
@@ -111,9 +111,9 @@ public class Applipromotion : MonobehavourSingleton<Applipromotion>
 		// through Loom. Nothing is raised when there are no subscribers.
 		Loom.QueueOnMainThread(delegate
 		{
-			if (this.onInitVideo != null)
+			if (onInitVideo != null)
 			{
-				this.onInitVideo(status);
+				onInitVideo(status);
 			}
 		});
 	}
@@ -136,7 +136,7 @@ public class Applipromotion : MonobehavourSingleton<Applipromotion>
 			APUnityPluginSetting aPUnityPluginSetting = new APUnityPluginSetting();
 			aPUnityPluginSetting.setParam(APUnityPluginSetting.iOSVideoAdTriggerKey, "YOUR_IOS_VIDEO_AD_TRIGGER_KEY");
 			aPUnityPluginSetting.setParam(APUnityPluginSetting.AndroidVideoAdTriggerKey, "YOUR_ANDROID_VIDEO_AD_TRIGGER_KEY");
-			aPUnityPluginSetting.setParam(APUnityPluginSetting.callbackLoadTriggerObject, base.gameObject.name);
+			aPUnityPluginSetting.setParam(APUnityPluginSetting.callbackLoadTriggerObject, gameObject.name);
 			APUnityPlugin.LoadTrigger(aPUnityPluginSetting, LoadTriggerSuccess, LoadTriggerFailure);
 		});
 	}
@@ -187,7 +187,7 @@ public class Applipromotion : MonobehavourSingleton<Applipromotion>
 		aPUnityPluginSetting.setParam(APUnityPluginSetting.AndroidVideoAdCreativeId, creativeId);
 		aPUnityPluginSetting.setParam(APUnityPluginSetting.AndroidVideoAdUserId, userId);
 		aPUnityPluginSetting.setParam(APUnityPluginSetting.AndroidVideoAdSecretKey, "YOUR_ANDROID_VIDEO_AD_SECRET_KEY");
-		aPUnityPluginSetting.setParam(APUnityPluginSetting.callbackOnTriggerClickObject, base.gameObject.name);
+		aPUnityPluginSetting.setParam(APUnityPluginSetting.callbackOnTriggerClickObject, gameObject.name);
 		// Turns on end-card close and failure callbacks, which report false through the same
 		// onFinishVideo.
 		aPUnityPluginSetting.setParam(APUnityPluginSetting.isReceiveEndcardEventNotification, true);

@@ -60,7 +60,7 @@ public class GoogleAdMobHandler : MonobehavourSingleton<GoogleAdMobHandler>
 		}
 		else
 		{
-			MonoBehaviour.print("Interstitial is not ready yet.");
+			print("Interstitial is not ready yet.");
 		}
 	}
 
@@ -113,61 +113,61 @@ public class GoogleAdMobHandler : MonobehavourSingleton<GoogleAdMobHandler>
 
 	public void HandleAdLoaded(object sender, EventArgs args)
 	{
-		MonoBehaviour.print("HandleAdLoaded event received.");
+		print("HandleAdLoaded event received.");
 	}
 
 	public void HandleAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
 	{
-		MonoBehaviour.print("HandleFailedToReceiveAd event received with message: " + args.Message);
+		print("HandleFailedToReceiveAd event received with message: " + args.Message);
 	}
 
 	public void HandleAdOpened(object sender, EventArgs args)
 	{
-		MonoBehaviour.print("HandleAdOpened event received");
+		print("HandleAdOpened event received");
 	}
 
 	private void HandleAdClosing(object sender, EventArgs args)
 	{
-		MonoBehaviour.print("HandleAdClosing event received");
+		print("HandleAdClosing event received");
 	}
 
 	public void HandleAdClosed(object sender, EventArgs args)
 	{
-		MonoBehaviour.print("HandleAdClosed event received");
+		print("HandleAdClosed event received");
 	}
 
 	public void HandleAdLeftApplication(object sender, EventArgs args)
 	{
-		MonoBehaviour.print("HandleAdLeftApplication event received");
+		print("HandleAdLeftApplication event received");
 	}
 
 	public void HandleInterstitialLoaded(object sender, EventArgs args)
 	{
-		MonoBehaviour.print("HandleInterstitialLoaded event received.");
+		print("HandleInterstitialLoaded event received.");
 	}
 
 	public void HandleInterstitialFailedToLoad(object sender, AdFailedToLoadEventArgs args)
 	{
-		MonoBehaviour.print("HandleInterstitialFailedToLoad event received with message: " + args.Message);
+		print("HandleInterstitialFailedToLoad event received with message: " + args.Message);
 	}
 
 	public void HandleInterstitialOpened(object sender, EventArgs args)
 	{
-		MonoBehaviour.print("HandleInterstitialOpened event received");
+		print("HandleInterstitialOpened event received");
 	}
 
 	private void HandleInterstitialClosing(object sender, EventArgs args)
 	{
-		MonoBehaviour.print("HandleInterstitialClosing event received");
+		print("HandleInterstitialClosing event received");
 	}
 
 	public void HandleInterstitialClosed(object sender, EventArgs args)
 	{
-		MonoBehaviour.print("HandleInterstitialClosed event received");
+		print("HandleInterstitialClosed event received");
 	}
 
 	public void HandleInterstitialLeftApplication(object sender, EventArgs args)
 	{
-		MonoBehaviour.print("HandleInterstitialLeftApplication event received");
+		print("HandleInterstitialLeftApplication event received");
 	}
 }

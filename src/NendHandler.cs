@@ -1,4 +1,3 @@
-using System;
 using NendUnityPlugin.AD;
 using NendUnityPlugin.Common;
 using NendUnityPlugin.Layout;
@@ -21,11 +20,11 @@ public class NendHandler : MonobehavourSingleton<NendHandler>
 	{
 		// The handler and every ad object survive scene loads; the serialized fields must all be
 		// assigned or Init throws.
-		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
-		UnityEngine.Object.DontDestroyOnLoad(iconOnMainScene.gameObject);
-		UnityEngine.Object.DontDestroyOnLoad(bannerOnMainScene.gameObject);
-		UnityEngine.Object.DontDestroyOnLoad(rectangleInGame.gameObject);
-		UnityEngine.Object.DontDestroyOnLoad(interstitialInGame.gameObject);
+		DontDestroyOnLoad(gameObject);
+		DontDestroyOnLoad(iconOnMainScene.gameObject);
+		DontDestroyOnLoad(bannerOnMainScene.gameObject);
+		DontDestroyOnLoad(rectangleInGame.gameObject);
+		DontDestroyOnLoad(interstitialInGame.gameObject);
 		SceneHandler.Instance.onChangeScene += Instance_onChangeScene;
 	}
 
@@ -40,7 +39,7 @@ public class NendHandler : MonobehavourSingleton<NendHandler>
 
 	private void Instance_onChangeScene(SceneType fromScene, SceneType toScene)
 	{
-		UnityEngine.Debug.Log("Changed from: " + fromScene + " - to: " + toScene);
+		Debug.Log("Changed from: " + fromScene + " - to: " + toScene);
 		// Every scene change first hides the icon and shows the banner. Only MainMenu brings the
 		// icon back, and Countdown's hide must follow the blanket show.
 		iconOnMainScene.Hide();
@@ -62,7 +61,7 @@ public class NendHandler : MonobehavourSingleton<NendHandler>
 			.TitleVisible(2, visible: false)
 			.TitleVisible(3, visible: false)
 			.Gravity(34)
-			.MarginTop((float)UnityEngine.Screen.height * 0.55f)
+			.MarginTop(Screen.height * 0.55f)
 			.Unit(ComplexUnit.DIP));
 	}
 
@@ -85,7 +84,7 @@ public class NendHandler : MonobehavourSingleton<NendHandler>
 			.TitleVisible(2, visible: false)
 			.TitleVisible(3, visible: false)
 			.Gravity(34)
-			.MarginTop((float)UnityEngine.Screen.height * 0.47f)
+			.MarginTop(Screen.height * 0.47f)
 			.Unit(ComplexUnit.DIP));
 	}
 
@@ -96,7 +95,7 @@ public class NendHandler : MonobehavourSingleton<NendHandler>
 			.TitleVisible(2, visible: false)
 			.TitleVisible(3, visible: false)
 			.Gravity(34)
-			.MarginTop((float)UnityEngine.Screen.height * 0.53f)
+			.MarginTop(Screen.height * 0.53f)
 			.Unit(ComplexUnit.DIP));
 	}
 

@@ -105,7 +105,7 @@ public class WinScene : MonoBehaviour
     //各処理にコールバック名→ GameObject.nameを渡す
     void SendRankingCallback ()
     {
-        UnityEngine.Debug.Log("SendRankingCallback succeeded");
+        Debug.Log("SendRankingCallback succeeded");
     }
     
     private void OnEnable()
