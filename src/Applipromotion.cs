@@ -37,15 +37,15 @@ public class Applipromotion : MonobehavourSingleton<Applipromotion>
 
 	public void SuggestionApp()
 	{
-		APUnityPluginSetting aPUnityPluginSetting = new APUnityPluginSetting();
+		APUnityPluginSetting setting = new APUnityPluginSetting();
 		// Each call builds new settings. With isClose set the wall can be dismissed, and it is
 		// fixed to portrait.
-		aPUnityPluginSetting.setParam(APUnityPluginSetting.iOSAppkey, "YOUR_IOS_APP_KEY");
-		aPUnityPluginSetting.setParam(APUnityPluginSetting.onStatusArea, true);
-		aPUnityPluginSetting.setParam(APUnityPluginSetting.orientation, "UIInterfaceOrientationPortrait");
-		aPUnityPluginSetting.setParam(APUnityPluginSetting.isClose, true);
-		aPUnityPluginSetting.setParam(APUnityPluginSetting.AndroidAppKey, "YOUR_ANDROID_APP_KEY");
-		APUnityPlugin.ShowAppliPromotionWall(aPUnityPluginSetting);
+		setting.setParam(APUnityPluginSetting.iOSAppkey, "YOUR_IOS_APP_KEY");
+		setting.setParam(APUnityPluginSetting.onStatusArea, true);
+		setting.setParam(APUnityPluginSetting.orientation, "UIInterfaceOrientationPortrait");
+		setting.setParam(APUnityPluginSetting.isClose, true);
+		setting.setParam(APUnityPluginSetting.AndroidAppKey, "YOUR_ANDROID_APP_KEY");
+		APUnityPlugin.ShowAppliPromotionWall(setting);
 	}
 
 	public void InitVideoAds()
@@ -54,11 +54,11 @@ public class Applipromotion : MonobehavourSingleton<Applipromotion>
 		// trigger with a fresh retry budget.
 		if (!wasInit)
 		{
-			APUnityPluginSetting aPUnityPluginSetting = new APUnityPluginSetting();
-			aPUnityPluginSetting.setParam(APUnityPluginSetting.callbackInitVideoAdObject, gameObject.name);
-			aPUnityPluginSetting.setParam(APUnityPluginSetting.iOSVideoAdAppkey, "YOUR_IOS_VIDEO_AD_APP_KEY");
-			aPUnityPluginSetting.setParam(APUnityPluginSetting.AndroidVideoAdAppKey, "YOUR_ANDROID_VIDEO_AD_APP_KEY");
-			APUnityPlugin.InitVideoAdd(aPUnityPluginSetting, InitVideoAdSuccess, InitVideoAdFailure);
+			APUnityPluginSetting setting = new APUnityPluginSetting();
+			setting.setParam(APUnityPluginSetting.callbackInitVideoAdObject, gameObject.name);
+			setting.setParam(APUnityPluginSetting.iOSVideoAdAppkey, "YOUR_IOS_VIDEO_AD_APP_KEY");
+			setting.setParam(APUnityPluginSetting.AndroidVideoAdAppKey, "YOUR_ANDROID_VIDEO_AD_APP_KEY");
+			APUnityPlugin.InitVideoAdd(setting, InitVideoAdSuccess, InitVideoAdFailure);
 		}
 		else
 		{
@@ -74,9 +74,9 @@ public class Applipromotion : MonobehavourSingleton<Applipromotion>
 		Debug.Log("Success InitVideoAdCallback On Unity");
 		Loom.QueueOnMainThread(delegate
 		{
-			APUnityPluginSetting aPUnityPluginSetting = new APUnityPluginSetting();
-			aPUnityPluginSetting.setParam(APUnityPluginSetting.callbackPrepareAdDelegateObject, gameObject.name);
-			APUnityPlugin.PrepareAdDelegate(aPUnityPluginSetting, prepareAdSuccess, prepareAdFailure);
+			APUnityPluginSetting setting = new APUnityPluginSetting();
+			setting.setParam(APUnityPluginSetting.callbackPrepareAdDelegateObject, gameObject.name);
+			APUnityPlugin.PrepareAdDelegate(setting, prepareAdSuccess, prepareAdFailure);
 		});
 	}
 
@@ -133,11 +133,11 @@ public class Applipromotion : MonobehavourSingleton<Applipromotion>
 	{
 		Loom.QueueOnMainThread(delegate
 		{
-			APUnityPluginSetting aPUnityPluginSetting = new APUnityPluginSetting();
-			aPUnityPluginSetting.setParam(APUnityPluginSetting.iOSVideoAdTriggerKey, "YOUR_IOS_VIDEO_AD_TRIGGER_KEY");
-			aPUnityPluginSetting.setParam(APUnityPluginSetting.AndroidVideoAdTriggerKey, "YOUR_ANDROID_VIDEO_AD_TRIGGER_KEY");
-			aPUnityPluginSetting.setParam(APUnityPluginSetting.callbackLoadTriggerObject, gameObject.name);
-			APUnityPlugin.LoadTrigger(aPUnityPluginSetting, LoadTriggerSuccess, LoadTriggerFailure);
+			APUnityPluginSetting setting = new APUnityPluginSetting();
+			setting.setParam(APUnityPluginSetting.iOSVideoAdTriggerKey, "YOUR_IOS_VIDEO_AD_TRIGGER_KEY");
+			setting.setParam(APUnityPluginSetting.AndroidVideoAdTriggerKey, "YOUR_ANDROID_VIDEO_AD_TRIGGER_KEY");
+			setting.setParam(APUnityPluginSetting.callbackLoadTriggerObject, gameObject.name);
+			APUnityPlugin.LoadTrigger(setting, LoadTriggerSuccess, LoadTriggerFailure);
 		});
 	}
 
@@ -176,37 +176,37 @@ public class Applipromotion : MonobehavourSingleton<Applipromotion>
 		// A new user id is generated on every play.
 		string userId = APUnityPlugin.CreateRegisteredUserId(15);
 		Debug.Log(string.Format("PlayVideoAds: imageUrl='{0}, triggerKey='{1}', creativeId={2}, userId={3}", triggerUrl, triggerKey, creativeId, userId));
-		APUnityPluginSetting aPUnityPluginSetting = new APUnityPluginSetting();
+		APUnityPluginSetting setting = new APUnityPluginSetting();
 		// The same trigger values go to both the iOS and Android keys; only the platform in use
 		// reads its own.
-		aPUnityPluginSetting.setParam(APUnityPluginSetting.iOSVideoAdTriggerKey, triggerKey);
-		aPUnityPluginSetting.setParam(APUnityPluginSetting.iOSVideoAdCreativeId, creativeId);
-		aPUnityPluginSetting.setParam(APUnityPluginSetting.iOSVideoAdUserId, userId);
-		aPUnityPluginSetting.setParam(APUnityPluginSetting.iOSVideoAdSecretKey, "YOUR_IOS_VIDEO_AD_SECRET_KEY");
-		aPUnityPluginSetting.setParam(APUnityPluginSetting.AndroidVideoAdTriggerKey, triggerKey);
-		aPUnityPluginSetting.setParam(APUnityPluginSetting.AndroidVideoAdCreativeId, creativeId);
-		aPUnityPluginSetting.setParam(APUnityPluginSetting.AndroidVideoAdUserId, userId);
-		aPUnityPluginSetting.setParam(APUnityPluginSetting.AndroidVideoAdSecretKey, "YOUR_ANDROID_VIDEO_AD_SECRET_KEY");
-		aPUnityPluginSetting.setParam(APUnityPluginSetting.callbackOnTriggerClickObject, gameObject.name);
+		setting.setParam(APUnityPluginSetting.iOSVideoAdTriggerKey, triggerKey);
+		setting.setParam(APUnityPluginSetting.iOSVideoAdCreativeId, creativeId);
+		setting.setParam(APUnityPluginSetting.iOSVideoAdUserId, userId);
+		setting.setParam(APUnityPluginSetting.iOSVideoAdSecretKey, "YOUR_IOS_VIDEO_AD_SECRET_KEY");
+		setting.setParam(APUnityPluginSetting.AndroidVideoAdTriggerKey, triggerKey);
+		setting.setParam(APUnityPluginSetting.AndroidVideoAdCreativeId, creativeId);
+		setting.setParam(APUnityPluginSetting.AndroidVideoAdUserId, userId);
+		setting.setParam(APUnityPluginSetting.AndroidVideoAdSecretKey, "YOUR_ANDROID_VIDEO_AD_SECRET_KEY");
+		setting.setParam(APUnityPluginSetting.callbackOnTriggerClickObject, gameObject.name);
 		// Turns on end-card close and failure callbacks, which report false through the same
 		// onFinishVideo.
-		aPUnityPluginSetting.setParam(APUnityPluginSetting.isReceiveEndcardEventNotification, true);
-		APUnityPlugin.OnTriggerClick(aPUnityPluginSetting, VideoAdPlaySuccess, VideoAdPlayFailure, VideoAdEndcardClose, VideoAdEndcardFailure);
+		setting.setParam(APUnityPluginSetting.isReceiveEndcardEventNotification, true);
+		APUnityPlugin.OnTriggerClick(setting, VideoAdPlaySuccess, VideoAdPlayFailure, VideoAdEndcardClose, VideoAdEndcardFailure);
 	}
 
 	private void VideoAdPlaySuccess(string responseText)
 	{
-		Dictionary<string, string> dictionary = APUnityPlugin.parseObjectToDictionary(responseText);
-		string value = string.Empty;
-		// TryGetValue sets the out value to null when the key is missing, replacing the
-		// string.Empty initializer. The reward fields are only logged.
-		dictionary.TryGetValue("RewardAmount", out value);
-		string value2 = string.Empty;
-		dictionary.TryGetValue("RewardUnit", out value2);
-		string value3 = string.Empty;
-		dictionary.TryGetValue("USERID", out value3);
-		string arg = string.Format("RewardAmount='{0}', RewardUnit='{1}', USERID='{2}'", value, value2, value3);
-		Debug.Log("VideoAdPlaySuccess: " + arg);
+		Dictionary<string, string> reward = APUnityPlugin.parseObjectToDictionary(responseText);
+		string rewardAmount;
+		// TryGetValue sets the out value to null when the key is missing. The reward fields are
+		// only logged.
+		reward.TryGetValue("RewardAmount", out rewardAmount);
+		string rewardUnit;
+		reward.TryGetValue("RewardUnit", out rewardUnit);
+		string userId;
+		reward.TryGetValue("USERID", out userId);
+		string rewardText = string.Format("RewardAmount='{0}', RewardUnit='{1}', USERID='{2}'", rewardAmount, rewardUnit, userId);
+		Debug.Log("VideoAdPlaySuccess: " + rewardText);
 		DispatchPlayVideo(true);
 	}
 

@@ -79,17 +79,17 @@ public class NetworkHandler : MonobehavourSingleton<NetworkHandler>
 						var listDetail = new List<AdsSettingDetail>();
 						var setting = dictSetting["setting"] as List<object>;
 						foreach (var item in setting) {
-							var str = item as Dictionary<string, object>;
+							var ratios = item as Dictionary<string, object>;
 							// Every key of a setting object becomes its own detail, so
 							// {"a":"3","b":"1"} yields two entries with ratios 3 and 1.
-							foreach (var k in str.Keys) {
+							foreach (var k in ratios.Keys) {
 								var detail = new AdsSettingDetail();
 								detail.ads_type = k;
 								// Going through ToString lets both numeric and quoted values such
 								// as "3" parse to the same int.
-								detail.ratio = Convert.ToInt32(str[k].ToString());
+								detail.ratio = Convert.ToInt32(ratios[k].ToString());
 								listDetail.Add(detail);
-								Debug.Log("Ads: " + k + " - value: " + str[k]);
+								Debug.Log("Ads: " + k + " - value: " + ratios[k]);
 							}
 						}
 

@@ -85,23 +85,23 @@ public class PlayerController : MonoBehaviour {
 					}
 				}
 			
-				Vector2 tv2 = Input.mousePosition;
-				tv2 = new Vector2(tv2.x / Screen.width, tv2.y / Screen.height);
+				Vector2 touch = Input.mousePosition;
+				touch = new Vector2(touch.x / Screen.width, touch.y / Screen.height);
 				// Direction is taken from a fixed point at 50% width and 21.25% height. A touch at
 				// (0.8, 0.2125) gives (0.3, 0), normalized to (1, 0), so the cat moves right at
 				// full moveSpeed. Touch distance never changes speed.
-				Vector2 tv3 = new Vector2(tv2.x - 0.5f, tv2.y - 0.2125f);
-				tv3 = tv3.normalized;
-				r.velocity = tv3 * moveSpeed;
+				Vector2 direction = new Vector2(touch.x - 0.5f, touch.y - 0.2125f);
+				direction = direction.normalized;
+				r.velocity = direction * moveSpeed;
 				// The knob eases toward 0.85 units along the direction at 3 units per second, and
 				// returns to centre at 2.
 				ControllerAnalog.transform.localPosition = Vector3.MoveTowards(
 					new Vector3(ControllerAnalog.transform.localPosition.x, ControllerAnalog.transform.localPosition.y, ControllerAnalog.transform.localPosition.z),
-				new Vector3(0.85f * tv3.x,0.85f * tv3.y, -2f),
+				new Vector3(0.85f * direction.x,0.85f * direction.y, -2f),
 					Time.deltaTime * 3);
 				// 0 is down, 1 right, 2 up, 3 left, and the dominant axis wins. A tie goes
 				// vertical. arrowRenderer needs four entries in this order.
-				thisDirection = Mathf.Abs(tv3.x) > Mathf.Abs(tv3.y) ? (tv3.x > 0 ? 1 : 3) : (tv3.y > 0 ? 2 : 0);
+				thisDirection = Mathf.Abs(direction.x) > Mathf.Abs(direction.y) ? (direction.x > 0 ? 1 : 3) : (direction.y > 0 ? 2 : 0);
 				arrowRenderer[thisDirection].color = Color.red;
 				
 			} else {

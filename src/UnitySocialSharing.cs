@@ -87,7 +87,7 @@ public class UnitySocialSharing : MonobehavourSingleton<UnitySocialSharing>
 		// Assigning replaces any earlier handler instead of adding one.
 		IOSSocialManager.instance.OnFacebookPostResult = (result) => {
 			if (onShareCompleted != null)
-				onShareCompleted(SocialType.Facebook, (result.IsSucceeded) ? true : false);
+				onShareCompleted(SocialType.Facebook, result.IsSucceeded);
 		};
 		
 		IOSSocialManager.instance.FacebookPost(sharedText);
@@ -97,14 +97,14 @@ public class UnitySocialSharing : MonobehavourSingleton<UnitySocialSharing>
 	{
 		IOSSocialManager.instance.OnFacebookPostResult -= shareFBCallback;
 		if (onShareCompleted != null)
-			onShareCompleted(SocialType.Facebook, (result.IsSucceeded) ? true : false);
+			onShareCompleted(SocialType.Facebook, result.IsSucceeded);
 	}
 
 	public void iOSTwitterShare()
 	{
 		IOSSocialManager.instance.OnTwitterPostResult = (result) => {
 			if (onShareCompleted != null)
-				onShareCompleted(SocialType.Twitter, (result.IsSucceeded) ? true : false);
+				onShareCompleted(SocialType.Twitter, result.IsSucceeded);
 		};
 		
 		IOSSocialManager.instance.TwitterPost(sharedText);
@@ -115,9 +115,9 @@ public class UnitySocialSharing : MonobehavourSingleton<UnitySocialSharing>
 	/// </summary>
 	public bool isAppInstalled (string bundleID)
 	{
-		AndroidJavaClass up = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject ca = up.GetStatic<AndroidJavaObject> ("currentActivity"); 
-		AndroidJavaObject packageManager = ca.Call<AndroidJavaObject> ("getPackageManager");
+		AndroidJavaClass unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity"); 
+		AndroidJavaObject packageManager = activity.Call<AndroidJavaObject> ("getPackageManager");
 		
 		Debug.Log ("************Launch the selected application");
 		AndroidJavaObject launchIntent = null;
