@@ -54,7 +54,7 @@ public class AdsFinishGame : MonobehavourSingleton<AdsFinishGame>
 
     private IEnumerator _ShowAds()
     {
-        yield return new WaitForSeconds(1f);
+        yield return new WaitForSeconds(AppConfig.GAME_TIME_APPEAR_ADS_ONPAUSE);
 
         // Shows nothing unless the game is still paused on the win or gameplay screen after the
         // wait.

@@ -16,7 +16,7 @@ public class Applipromotion : MonobehavourSingleton<Applipromotion>
 
 	private Dictionary<string, string> videoInfo;
 
-	private int TriggerCount = 3;
+	private int TriggerCount = DEFAULT_RETRIGGER;
 
 	private Action<bool> onFinishVideo;
 
@@ -94,7 +94,7 @@ public class Applipromotion : MonobehavourSingleton<Applipromotion>
 		Loom.QueueOnMainThread(delegate
 		{
 			// Resets the trigger retry budget before each new load sequence.
-			TriggerCount = 3;
+			TriggerCount = DEFAULT_RETRIGGER;
 			LoadTriggerVideo();
 		});
 	}

@@ -151,7 +151,7 @@ public class GameSceneManager : MonoBehaviour {
 
 		// Eating a fish adds 10 seconds, capped at the level's starting time, which is the
 		// slider's maximum.
-		timer += 10;
+		timer += AppConfig.GAME_EATING_FISH;
 
 		if(timer > timerSlider.maxValue)
 			timer = timerSlider.maxValue;
@@ -178,7 +178,7 @@ public class GameSceneManager : MonoBehaviour {
 		additionalSource.clip = additionalFX[2];
 		additionalSource.Play();
 
-		darkAuraTime = 6f;
+		darkAuraTime = AppConfig.GAME_DRINK_COFFEE;
 	}
 
 	private IEnumerator updateAura() {
@@ -226,7 +226,7 @@ public class GameSceneManager : MonoBehaviour {
 		if(!btWatchAd.gameObject.activeSelf)
 			yield break;
 
-		var adCount = 30;
+		var adCount = AppConfig.GAME_COUNTDOWN_VIDEO_ADS;
 
 		while(adCount > 0) {
 
@@ -388,7 +388,7 @@ public class GameSceneManager : MonoBehaviour {
 
 		// The game stays paused until the resume button is pressed. Update resumes counting only
 		// while timer > 0.
-		timer += 20 - 5 * (GlobalStatic.currentStage - 1);	
+		timer += AppConfig.GAME_ADD_MORE_TIME_ADS - AppConfig.GAME_REDUCE_TIME_PER_STAGE_ADS * (GlobalStatic.currentStage - 1);	
 	}
 
 	private void OnContinueWithAdsButtonClick() {

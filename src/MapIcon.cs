@@ -83,7 +83,7 @@ public class MapIcon : MonoBehaviour {
 		fxSound.PlayMeowSound();
 		GlobalStatic.currentLevel = levelNumber;
 		// Time limit drops by 10 per stage: 40, 30, 20 seconds for stages 1 to 3.
-		GlobalStatic.currentTimer = 40 - (10 * (GlobalStatic.currentStage - 1));
+		GlobalStatic.currentTimer = AppConfig.GAME_TIMER - (AppConfig.GAME_REDUCE_TIME_PER_STAGE * (GlobalStatic.currentStage - 1));
 		SceneHandler.Instance.Load(SceneType.Countdown);
 	}
 }

@@ -41,7 +41,7 @@ public class UnitySocialSharing : MonobehavourSingleton<UnitySocialSharing>
 
 	protected override void Init()
 	{
-		defaultText = "ハマる、かわいいねこの迷路ゲーム #激ムズ！にゃんぷー迷路 http://bit.ly/nekomeiro";
+		defaultText = "ハマる、かわいいねこの迷路ゲーム #激ムズ！にゃんぷー迷路 " + AppConfig.APPLICATION_URL_COMMON;
 	}
 	
 	/// <summary>

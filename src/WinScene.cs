@@ -89,7 +89,7 @@ public class WinScene : MonoBehaviour
         {
             // The callback is named by string and delivered to this GameObject by name, so
             // renaming either one breaks it.
-            LobiRankingAPIBridge.SendRanking(name, "SendRankingCallback", "count_clear", countLevel);
+            LobiRankingAPIBridge.SendRanking(name, "SendRankingCallback", AppConfig.LobiRannkingID, countLevel);
         }
     }
 
