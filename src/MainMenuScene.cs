@@ -2,9 +2,6 @@ using UnityEngine;
 using Kayac.Lobi.SDK;
 using UnityEngine.UI;
 
-#if UNITY_IPHONE
-#endif
-
 public class MainMenuScene : MonoBehaviour
 {
 	public GameObject campaignGroup;

@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-#if UNITY_ANDROID
-#endif
-
 public class MapSelectionScene : MonoBehaviour
 {
 	public  Button					btLeftArrow;

@@ -2,9 +2,6 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 
-#if UNITY_ANDROID
-#endif
-
 public class ModeSelectionScene : MonoBehaviour
 {
 	public Button btBack;
